@@ -739,8 +739,8 @@ namespace GenesisChatClient
             
             private void btnStop_Click(object sender, System.EventArgs e)
             {
-                m_UDP.StopListen();
                 spState.Text = "Stopping client...";
+                m_UDP.StopListen();
             }
 
             private void btnConnect_Click(object sender, System.EventArgs e)

@@ -156,7 +156,7 @@ namespace GenesisChatClient
             if (listBox_name.SelectedIndex < 0)
                 return;
 
-            object parameter;
+            string[] parameter;
             playerdata p;
 
             switch (mode)
@@ -223,7 +223,7 @@ namespace GenesisChatClient
                     // Wolves may be picked only when the rule cankillwolf allows it; otherwise a
                     // wolf target is refused on the client before anything is sent.
                     if (frmc.gamerule.cankillwolf == false)
-                        if (p.r == role.wolf)
+                        if (p.r == role.Werewolf)
                         {
                             MessageBox.Show("늑대인간을 참살 할 수 없습니다.");
                             return;
@@ -247,7 +247,7 @@ namespace GenesisChatClient
                         return;
                     }
                     if (frmc.gamerule.cankillwolf == false)
-                        if (p.r == role.wolf)
+                        if (p.r == role.Werewolf)
                         {
                             MessageBox.Show("늑대인간을 습격 할 수 없습니다.");
                             return;
@@ -260,8 +260,8 @@ namespace GenesisChatClient
                     p = frmc.clientdata.getdata(listBox_name.SelectedItem.ToString());
 
                     // Only the role of the target is checked here, so seeing yourself is refused
-                    // only when that role is fortuneteller.
-                    if (p.r == role.fortuneteller)
+                    // only when that role is Prophet.
+                    if (p.r == role.Prophet)
                     {
                         MessageBox.Show("예언자를 예언 할 수 없습니다.");
                         return;

@@ -42,7 +42,7 @@ namespace GenesisChat.Tests
                 frmClient c = Ui.NewClient();
                 Ui.Get<TextBox>(c, "txtPort").Text = ((IPEndPoint)taken.Client.LocalEndPoint).Port.ToString();
 
-                Assert.Equal("Socket error", Ui.CloseMessageBox(() => Ui.Click(c, "btnStart")));
+                Assert.StartsWith("Socket error - ", Ui.CloseMessageBox(() => Ui.Click(c, "btnStart")));
                 Assert.False(Ui.Get<Button>(c, "btnConnect").Enabled);
                 Assert.True(Ui.Get<Button>(c, "btnStart").Enabled);
             }

@@ -39,9 +39,17 @@ namespace GenesisChat.Tests
             return (T)owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(owner);
         }
 
+        /// <summary>
+        /// Clicks a button, on its tab as a user would.
+        /// </summary>
         public static void Click(Form form, string button)
         {
-            Get<Button>(form, button).PerformClick();
+            Button b = Get<Button>(form, button);
+            if (b.Parent is TabPage)
+                ((TabControl)b.Parent.Parent).SelectedTab = (TabPage)b.Parent;
+            else if (b.Parent.Parent is TabPage)
+                ((TabControl)b.Parent.Parent.Parent).SelectedTab = (TabPage)b.Parent.Parent;
+            b.PerformClick();
         }
 
         public static string Status(frmClient c)
@@ -49,7 +57,7 @@ namespace GenesisChat.Tests
             return Get<StatusBarPanel>(c, "spState").Text;
         }
 
-        public static void Pump(Func<bool> done, int ms = 5000)
+        public static void Pump(Func<bool> done, int ms = 5000, Func<string> state = null)
         {
             DateTime end = DateTime.Now.AddMilliseconds(ms);
             while (!done() && DateTime.Now < end)
@@ -57,7 +65,7 @@ namespace GenesisChat.Tests
                 Application.DoEvents();
                 Thread.Sleep(10);
             }
-            Assert.True(done(), "timed out");
+            Assert.True(done(), "timed out" + (state == null ? "" : ": " + state()));
         }
 
         public static int FreePort()
@@ -78,25 +86,93 @@ namespace GenesisChat.Tests
 
         /// <summary>
         /// Runs an action that opens a modal MessageBox, closes the box once it shows, and
-        /// returns its caption.
+        /// returns its text.
         /// </summary>
         public static string CloseMessageBox(Action open)
         {
-            string caption = null;
+            string text = null;
             using (System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 50 })
             {
                 t.Tick += (s, e) =>
                 {
-                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name.Contains("MessageBox"));
+                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
                     if (box == null) return;
-                    caption = box.Text;
+                    text = Get<string>(box, "msgbox_text");
                     box.Close();
                 };
                 t.Start();
                 open();
             }
-            Assert.NotNull(caption);
-            return caption;
+            Assert.NotNull(text);
+            return text;
+        }
+
+        /// <summary>
+        /// A new client that starts listening and asks the server on 127.0.0.1 for a login.
+        /// </summary>
+        public static frmClient Join(int serverPort, string nick, string password = "")
+        {
+            frmClient c = NewClient();
+            Start(c, FreePort());
+            Connect(c, serverPort, nick, password);
+            return c;
+        }
+
+        public static void Connect(frmClient c, int serverPort, string nick, string password = "")
+        {
+            Get<TextBox>(c, "txtServerIP").Text = "127.0.0.1";
+            Get<TextBox>(c, "txtServerPort").Text = serverPort.ToString();
+            Get<TextBox>(c, "txtServerPW").Text = password;
+            c.txtNickName.Text = nick;
+            Click(c, "btnConnect");
+        }
+
+        /// <summary>
+        /// Clients that have logged in and see each other in their lists.
+        /// </summary>
+        public static frmClient[] Joined(int serverPort, params string[] nicks)
+        {
+            frmClient[] c = nicks.Select(n => Join(serverPort, n)).ToArray();
+            Pump(() => c.All(x => Rows(x).Length == nicks.Length));
+            return c;
+        }
+
+        /// <summary>
+        /// Types a line into the chat box and presses Enter.
+        /// </summary>
+        public static void Say(frmClient c, string line)
+        {
+            TextBox t = Get<TextBox>(c, "txtSend");
+            t.Text = line;
+            typeof(frmClient).GetMethod("txtSend_KeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, new object[] { t, new KeyEventArgs(Keys.Return) });
+        }
+
+        public static string Chat(frmClient c)
+        {
+            return Get<RichTextBox>(c, "txtReceived").Text;
+        }
+
+        public static void WaitFor(frmClient c, string text)
+        {
+            Pump(() => Chat(c).Contains(text), 5000, () => "no \"" + text + "\" in \"" + Chat(c) + "\"");
+        }
+
+        /// <summary>
+        /// The player list's rows: "01. name" and the state.
+        /// </summary>
+        public static ListViewItem[] Rows(frmClient c)
+        {
+            return Get<ListView>(c, "listview_client").Items.Cast<ListViewItem>().ToArray();
+        }
+
+        /// <summary>
+        /// Picks a name in the open picker and confirms it, as its context menu does.
+        /// </summary>
+        public static void Pick(string name)
+        {
+            frmList list = Application.OpenForms.OfType<frmList>().Last(f => f.Visible);
+            Get<ListBox>(list, "listBox_name").SelectedItem = name;
+            Get<ToolStripMenuItem>(list, "confirmToolStripMenuItem").PerformClick();
         }
 
         /// <summary>

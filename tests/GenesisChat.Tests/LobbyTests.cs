@@ -125,8 +125,8 @@ namespace GenesisChat.Tests
 
             Ui.Say(c[0], "/sm");
             Ui.Pump(() => Application.OpenForms.OfType<frmList>().Any(f => f.Text == "새 마스터를 선택하세요."));
-            Assert.Equal("마스터가 될 다른사람을 선택해야 합니다.", Ui.CloseMessageBox(() => Ui.Pick("a")));
-            Ui.Pick("b");
+            Assert.Equal("마스터가 될 다른사람을 선택해야 합니다.", Ui.CloseMessageBox(() => Ui.Pick(Ui.Picker(), "a")));
+            Ui.Pick(Ui.Picker(), "b");
             Ui.Pump(() => c.All(x => x.master == "b"));
 
             Ui.Say(c[1], "/qm");
@@ -141,8 +141,8 @@ namespace GenesisChat.Tests
             Ui.Pump(() => c.All(x => x.master == "a"));
 
             Ui.Say(c[0], "/call");
-            Assert.Equal("자기 자신을 호출 할 수 없습니다.", Ui.CloseMessageBox(() => Ui.Pick("a")));
-            Ui.Pick("b");
+            Assert.Equal("자기 자신을 호출 할 수 없습니다.", Ui.CloseMessageBox(() => Ui.Pick(Ui.Picker(), "a")));
+            Ui.Pick(Ui.Picker(), "b");
             Ui.WaitFor(c[1], "마스터가 당신을 호출하였습니다.");
             Ui.Say(c[0], "/callall");
             Ui.WaitFor(c[2], "마스터가 전원을 호출하였습니다.");

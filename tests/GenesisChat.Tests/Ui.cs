@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using GenesisChatClient;
@@ -147,14 +148,30 @@ namespace GenesisChat.Tests
             typeof(frmClient).GetMethod("txtSend_KeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, new object[] { t, new KeyEventArgs(Keys.Return) });
         }
 
+        /// <summary>
+        /// Types a line into the minichat and presses Enter.
+        /// </summary>
+        public static void MiniSay(frmClient c, string line)
+        {
+            frmMinichat m = Get<frmMinichat>(c, "minichat");
+            TextBox t = Get<TextBox>(m, "textBox_minichatsend");
+            t.Text = line;
+            typeof(frmMinichat).GetMethod("textBox_minichatsend_KeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(m, new object[] { t, new KeyEventArgs(Keys.Return) });
+        }
+
+        public static string MiniChat(frmClient c)
+        {
+            return Get<RichTextBox>(Get<frmMinichat>(c, "minichat"), "rtb_minichat").Text;
+        }
+
         public static string Chat(frmClient c)
         {
             return Get<RichTextBox>(c, "txtReceived").Text;
         }
 
-        public static void WaitFor(frmClient c, string text)
+        public static void WaitFor(frmClient c, string text, int times = 1, int ms = 5000)
         {
-            Pump(() => Chat(c).Contains(text), 5000, () => "no \"" + text + "\" in \"" + Chat(c) + "\"");
+            Pump(() => Regex.Matches(Chat(c), Regex.Escape(text)).Count >= times, ms, () => "no \"" + text + "\" in \"" + Chat(c) + "\"");
         }
 
         /// <summary>
@@ -166,11 +183,18 @@ namespace GenesisChat.Tests
         }
 
         /// <summary>
-        /// Picks a name in the open picker and confirms it, as its context menu does.
+        /// A client's night or vote picker; without a client, the last picker shown.
         /// </summary>
-        public static void Pick(string name)
+        public static frmList Picker(frmClient c = null)
         {
-            frmList list = Application.OpenForms.OfType<frmList>().Last(f => f.Visible);
+            return c == null ? Application.OpenForms.OfType<frmList>().Last(f => f.Visible) : Get<frmList>(c, "flist");
+        }
+
+        /// <summary>
+        /// Picks a name in a picker and confirms it, as its context menu does.
+        /// </summary>
+        public static void Pick(frmList list, string name)
+        {
             Get<ListBox>(list, "listBox_name").SelectedItem = name;
             Get<ToolStripMenuItem>(list, "confirmToolStripMenuItem").PerformClick();
         }

@@ -50,7 +50,7 @@ namespace GenesisChatServer
             this.password = password;
             udp.OnConnectionStateChanged += OnConnectionStateChanged;
             udp.OnCommandReceived += OnCommandReceived;
-            udp.OnListenStateChanged += (o, e) => Console.WriteLine(e.Listening ? "Listening." : "Stopped.");
+            udp.OnListenStateChanged += (o, e) => Console.WriteLine("Listening.");
             udp.OnSocketError += (o, e) =>
             {
                 Console.WriteLine("Socket error - " + e.Message + " (" + e.ErrorCode + ").");

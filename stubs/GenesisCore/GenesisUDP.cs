@@ -75,13 +75,6 @@ namespace GenesisCore
         public event SocketErrorHandler OnSocketError;
         public event RequestTimedOutHandler OnConnectionRequestTimedOut;
 
-        public string Name { get; private set; }
-
-        public GenesisUDP(string name)
-        {
-            Name = name;
-        }
-
         public string[] GetLocalAddresses()
         {
             List<string> list = new List<string> { "127.0.0.1" };

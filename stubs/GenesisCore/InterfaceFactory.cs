@@ -5,7 +5,7 @@ namespace GenesisCore
     {
         public static IGenesisUDP CreateGenesisUDP(string name)
         {
-            return new GenesisUDP(name);
+            return new GenesisUDP();
         }
     }
 }

@@ -129,16 +129,6 @@ namespace GenesisChat.Tests
         }
 
         /// <summary>
-        /// Clients that have logged in and see each other in their lists.
-        /// </summary>
-        public static frmClient[] Joined(int serverPort, params string[] nicks)
-        {
-            frmClient[] c = nicks.Select(n => Join(serverPort, n)).ToArray();
-            Pump(() => c.All(x => Rows(x).Length == nicks.Length));
-            return c;
-        }
-
-        /// <summary>
         /// Types a line into the chat box and presses Enter.
         /// </summary>
         public static void Say(frmClient c, string line)

@@ -405,7 +405,8 @@ namespace GenesisChatServer
                 count[target] = (count.ContainsKey(target) ? count[target] : 0) + 1;
             All("nv", (voters.Count - votes.Count).ToString());
             All("vl", count.Count == 0 ? null : count.Select(v => v.Key + " " + v.Value).ToArray());
-            List<string> leaders = count.Keys.Where(n => count[n] == (count.Count == 0 ? 0 : count.Values.Max())).ToList();
+            int most = count.Count == 0 ? 0 : count.Values.Max();
+            List<string> leaders = count.Keys.Where(n => count[n] == most).ToList();
             if (count.Count == 0 || (votephase == 3 && leaders.Count > 1))
             {
                 votephase = votephase == 1 ? 0 : 2;

@@ -20,6 +20,7 @@ namespace GenesisChatClient
             rtb.Select(sel, value.Length);
             rtb.SelectionColor = Color.FromArgb(0, 0, 0);
             rtb.SelectionFont = (Font)f.Clone();
+            f.Dispose();
         }
 
         /// <summary>
@@ -54,6 +55,7 @@ namespace GenesisChatClient
             rtb.Select(sel, value.Length);
             rtb.SelectionColor = Color.FromArgb(R, G, B);
             rtb.SelectionFont = (Font)f.Clone();
+            f.Dispose();
         }
     }
 }

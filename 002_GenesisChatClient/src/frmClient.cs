@@ -550,6 +550,7 @@ namespace GenesisChatClient
                 else
                 {
                     spState.Text = "Connection rejected - " + e.Reason;
+                    btnConnect.Enabled = true;
                 }
             }
             
@@ -750,7 +751,7 @@ namespace GenesisChatClient
                 // OnConnectionStateChanged.
                 m_UDP.RequestConnect(ref this.server_ip, Convert.ToInt32(txtServerPort.Text), ref this.server_req_id);
                 spState.Text = "Connecting...";
-                btnConnect.Enabled = true;
+                btnConnect.Enabled = false;
             }
 
         #endregion
@@ -1175,7 +1176,6 @@ namespace GenesisChatClient
                                     txtReceived.AppendText("       " + pl_tmp.getdata(i).name + "\r\n");
                                 }
                                 
-                                this.autoclearstack = this.autoclearstack + pl_tmp.getsize();
                                 AutoScrollNew();
                             }
                             break;

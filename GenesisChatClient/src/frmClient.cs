@@ -768,8 +768,8 @@ namespace GenesisChatClient
                 // or Prophet, or as a Possessed once con_possesed is set.
                 if(txtSend.Text.Length>3 && txtSend.Text.Substring(0,3)=="// ")
                 {
-                    string str_tmp=null;
-                    int signal=-1;
+                    string message=null;
+                    int channel=-1;
                     if(gamedate==null || pd.st!=GenesisCore.state.Playing)
                     {
                         txtSend.Text = "";
@@ -785,25 +785,22 @@ namespace GenesisChatClient
                         }
                     }
                         
-                    str_tmp = null;
-                    signal = -1;
-                    
-                    str_tmp = txtSend.Text.Substring(3);
+                    message = txtSend.Text.Substring(3);
                     txtSend.Text = "";
                     
                     // Channel code sent as Fields[0] of "sM": 0 werewolves (a Possessed shares
                     // it), 1 FreeMasons, 2 Prophets. The "sM" handler maps these codes back to
                     // roles.
                     if(pd.r==GenesisCore.role.Werewolf || pd.r==GenesisCore.role.Possessed)
-                        signal = 0;
+                        channel = 0;
                     if(pd.r==GenesisCore.role.FreeMason)
-                        signal = 1;
+                        channel = 1;
                     if(pd.r==GenesisCore.role.Prophet)
-                        signal = 2;
+                        channel = 2;
                     
-                    if(str_tmp!=null)
+                    if(message!=null)
                         this.m_ServerConn.SendUnreliableCommand(0,"sM",
-                                                                new string[]{signal.ToString(),this.txtNickName.Text,str_tmp});
+                                                                new string[]{channel.ToString(),this.txtNickName.Text,message});
                     
                     // Local echo. The "sM" handler skips messages whose sender is this nickname,
                     // so this is the only copy the sender sees.
@@ -811,7 +808,7 @@ namespace GenesisChatClient
                     txtReceived.AppendText("(msg) ");
                     RtfAppender.AddRTF(this.txtReceived,txtNickName.Text,ld.R,ld.G,ld.B,9,System.Drawing.FontStyle.Bold);
                     RtfAppender.AddRTF(this.txtReceived,"> ");
-                    txtReceived.AppendText(str_tmp+"\r\n");
+                    txtReceived.AppendText(message+"\r\n");
                         
                     AutoScrollNew();
                 }
@@ -1685,65 +1682,55 @@ namespace GenesisChatClient
                     switch(this.pd.r)
                     {
                     case GenesisCore.role.Werewolf: // 늑대인간의 부른이용
-                        string[] t_namearr = clientdata.getalivelist();
-                        flist = new frmList(10,this.m_ServerConn,this,t_namearr);
+                        flist = new frmList(10,this.m_ServerConn,this,clientdata.getalivelist());
                         break;
                     case GenesisCore.role.Prophet:
-                        string[] t_namearr2 = clientdata.getalivelist();
-                        flist = new frmList(11,this.m_ServerConn,this,t_namearr2);
+                        flist = new frmList(11,this.m_ServerConn,this,clientdata.getalivelist());
                         break;
                     case GenesisCore.role.Bodyguard:
-                        string[] t_namearr3 = clientdata.getalivelist();
-                        flist = new frmList(12,this.m_ServerConn,this,t_namearr3);
+                        flist = new frmList(12,this.m_ServerConn,this,clientdata.getalivelist());
                         break;
                     case GenesisCore.role.Medium:
-                        string[] t_namearr4 = clientdata.getdeadlist();
+                        string[] deadlist = clientdata.getdeadlist();
                         // No dead players yet, so the Medium has nothing to pick tonight.
-                        if(t_namearr4==null) return;
-                        flist = new frmList(13,this.m_ServerConn,this,t_namearr4);
+                        if(deadlist==null) return;
+                        flist = new frmList(13,this.m_ServerConn,this,deadlist);
                         break;
                     case GenesisCore.role.Owlman:
-                        string[] t_namearr5 = clientdata.getalivelist();
-                        flist = new frmList(14,this.m_ServerConn,this,t_namearr5);
+                        flist = new frmList(14,this.m_ServerConn,this,clientdata.getalivelist());
                         break;
                     case GenesisCore.role.WereKiller:
-                        string[] t_namearr6 = clientdata.getalivelist();
-                        flist = new frmList(16,this.m_ServerConn,this,t_namearr6);
+                        flist = new frmList(16,this.m_ServerConn,this,clientdata.getalivelist());
                         break;
                     case GenesisCore.role.Possessed:
                         // A Possessed keeps searching only until a werewolf is confirmed
                         // (con_possesed set).
                         if(this.possesed_A && con_possesed==null)
                         {
-                            string[] t_namearr7 = clientdata.getalivelist();
-                            flist = new frmList(17,this.m_ServerConn,this,t_namearr7);
+                            flist = new frmList(17,this.m_ServerConn,this,clientdata.getalivelist());
                         }
                         break;
                     case GenesisCore.role.Watcher:
                         if(this.gamedate.getday()>=2)
                         {
-                            string[] t_namearr8 = clientdata.getalivelist();
-                            flist = new frmList(18,this.m_ServerConn,this,t_namearr8);
+                            flist = new frmList(18,this.m_ServerConn,this,clientdata.getalivelist());
                         }
                         break;
                     case GenesisCore.role.Shaman:
                         if(this.gamedate.getday()>=2)
                         {
-                            string[] t_namearr9 = clientdata.getalivelist();
-                            flist = new frmList(21,this.m_ServerConn,this,t_namearr9);
+                            flist = new frmList(21,this.m_ServerConn,this,clientdata.getalivelist());
                         }
                         break;
                     case GenesisCore.role.PsychicKiller:
-                        string[] t_namearr10 = clientdata.getalivelist();
-                        flist = new frmList(22,this.m_ServerConn,this,t_namearr10);
+                        flist = new frmList(22,this.m_ServerConn,this,clientdata.getalivelist());
                         break;
                     }
 
                     // The Mythomaniac chooses only on night 2.
                     if(this.pd.r==GenesisCore.role.Mythomaniac && this.gamedate.getday()==2) // 과대망상쟁이의 부른이용
                     {
-                        string[] t_namearr = clientdata.getalivelist();
-                        flist = new frmList(15,this.m_ServerConn,this,t_namearr);
+                        flist = new frmList(15,this.m_ServerConn,this,clientdata.getalivelist());
                     }
 
                     if(flist!=null)

@@ -180,7 +180,7 @@ namespace GenesisChatClient
           bool possesed_A;
 
           public static string[] soundpath;
-          public static string[] soundpath2;
+          public static string[] soundpathdeath;
           public static string soundpathcall;
           public GenesisCore.freeruleset FreeRules;
           public string[] freerule_msg;
@@ -398,13 +398,13 @@ namespace GenesisChatClient
                                        };
 
             // One of these is picked at random for a werewolf kill ("rs" 10).
-            soundpath2 = new string[6] { Application.StartupPath + @"\data\death1.wav",
-                                         Application.StartupPath + @"\data\death2.wav",
-                                         Application.StartupPath + @"\data\death3.wav",
-                                         Application.StartupPath + @"\data\death4.wav",
-                                         Application.StartupPath + @"\data\death5.wav",
-                                         Application.StartupPath + @"\data\death6.wav"
-                                       };
+            soundpathdeath = new string[6] { Application.StartupPath + @"\data\death1.wav",
+                                             Application.StartupPath + @"\data\death2.wav",
+                                             Application.StartupPath + @"\data\death3.wav",
+                                             Application.StartupPath + @"\data\death4.wav",
+                                             Application.StartupPath + @"\data\death5.wav",
+                                             Application.StartupPath + @"\data\death6.wav"
+                                           };
 
             soundpathcall = Application.StartupPath + @"\data\call.wav";
         }
@@ -1019,8 +1019,8 @@ namespace GenesisChatClient
                         case "/s":
                             if(master==this.txtNickName.Text && this.gamedate==null)
                             {
-                                GenesisCore.playerdatamanager pl_tmp = this.clientdata.clone();
-                                pl_tmp.refining();
+                                GenesisCore.playerdatamanager prepared = this.clientdata.clone();
+                                prepared.refining();
                                 
                                 bool passed = false;
 
@@ -1030,20 +1030,20 @@ namespace GenesisChatClient
                                 // rejected and 7 accepted.
                                 if(gamerule.gametype == 0 || this.gamerule.gametype==1)
                                 {
-                                    if(pl_tmp.getsize()<8)
+                                    if(prepared.getsize()<8)
                                         RtfAppender.AddRTF(this.txtReceived, "   *** 적어도 " + '8' + "명의 준비된 사람이 필요합니다.",0,128,255,11,System.Drawing.FontStyle.Bold);
-                                    else if(gamerule.gametype==0 && pl_tmp.getsize()>20)
+                                    else if(gamerule.gametype==0 && prepared.getsize()>20)
                                         RtfAppender.AddRTF(this.txtReceived, "   *** Classic 룰의 최대 플레이 가능 인원은 20명입니다.",0,128,255,11,System.Drawing.FontStyle.Bold);
-                                    else if(gamerule.gametype==1 && pl_tmp.getsize()>20)
+                                    else if(gamerule.gametype==1 && prepared.getsize()>20)
                                         RtfAppender.AddRTF(this.txtReceived, "   *** Advanced 룰의 최대 플레이 가능 인원은 20명입니다.",0,128,255,11,System.Drawing.FontStyle.Bold);
                                     else
                                      passed = true;
                                 }
                                 else if(this.gamerule.gametype==2)
                                 {
-                                    if(pl_tmp.getsize()<9)
+                                    if(prepared.getsize()<9)
                                         RtfAppender.AddRTF(this.txtReceived, "   *** 적어도 " + '9' + "명의 준비된 사람이 필요합니다.",0,128,255,11,System.Drawing.FontStyle.Bold);
-                                    else if(pl_tmp.getsize()>12)
+                                    else if(prepared.getsize()>12)
                                         RtfAppender.AddRTF(this.txtReceived, "   *** Compact 룰의 최대 플레이 가능 인원은 12명입니다.",0,128,255,11,System.Drawing.FontStyle.Bold);
                                     else
                                         passed = true;
@@ -1052,11 +1052,11 @@ namespace GenesisChatClient
                                 {
                                     int mincnt = this.FreeRules.getminclient();
                                     if(mincnt<3) mincnt = 3;
-                                    if(pl_tmp.getsize()<mincnt)
+                                    if(prepared.getsize()<mincnt)
                                         RtfAppender.AddRTF(this.txtReceived, "   *** 적어도 " + mincnt + "명의 준비된 사람이 필요합니다.",0,128,255,11,System.Drawing.FontStyle.Bold);
-                                    else if(this.gamerule.gametype == 3 && pl_tmp.getsize()>20)
+                                    else if(this.gamerule.gametype == 3 && prepared.getsize()>20)
                                         RtfAppender.AddRTF(this.txtReceived, "   *** Free 룰의 최대 플레이 가능 인원은 20명입니다.",0,128,255,11,System.Drawing.FontStyle.Bold);
-                                    else if(pl_tmp.getsize()<= (this.FreeRules.rolecount[1])*2)
+                                    else if(prepared.getsize()<= (this.FreeRules.rolecount[1])*2)
                                         RtfAppender.AddRTF(this.txtReceived, "   *** 전체 참여 인원의 수가 늑대 인간의 수의 두배를 초과해야 합니다.",0,128,255,11,System.Drawing.FontStyle.Bold);
                                     else
                                         passed = true;
@@ -1064,10 +1064,10 @@ namespace GenesisChatClient
                                 
                                 if(passed)
                                 {
-                                    // The start request carries the names from pl_tmp. break
+                                    // The start request carries the names from prepared. break
                                     // leaves the switch, so the error-line handling below is
                                     // skipped.
-                                    m_ServerConn.SendUnreliableCommand(0,"gs",pl_tmp.getnamelist());
+                                    m_ServerConn.SendUnreliableCommand(0,"gs",prepared.getnamelist());
                                     break;
                                 }
                                 else
@@ -1161,16 +1161,16 @@ namespace GenesisChatClient
                         case "/check":
                             if(this.txtNickName.Text==this.master && this.gamedate==null)
                             {
-                                GenesisCore.playerdatamanager pl_tmp = this.clientdata.clone();
-                                pl_tmp.refining();
+                                GenesisCore.playerdatamanager prepared = this.clientdata.clone();
+                                prepared.refining();
 
                                 this.autoclearstack++;
-                                txtReceived.AppendText("       준비된 사람 목록 ("+ pl_tmp.getsize() +"명)\r\n");
+                                txtReceived.AppendText("       준비된 사람 목록 ("+ prepared.getsize() +"명)\r\n");
 
-                                for(int i=0;i<pl_tmp.getsize();i++)
+                                for(int i=0;i<prepared.getsize();i++)
                                 {
                                     autoclearstack++;
-                                    txtReceived.AppendText("       " + pl_tmp.getdata(i).name + "\r\n");
+                                    txtReceived.AppendText("       " + prepared.getdata(i).name + "\r\n");
                                 }
                                 
                                 AutoScrollNew();
@@ -1344,7 +1344,6 @@ namespace GenesisChatClient
 
                     this.autoclearstack++;
                     AutoScrollNew();
-                    AutoScrollNew();
                 }
 
                 // Minichat lines are shown only while this client's minichat is open, and never
@@ -1413,25 +1412,25 @@ namespace GenesisChatClient
                         GenesisCore.playerdata p = clientdata.getdata(i);
                         // Row text is the 1-based position padded to two digits, e.g. "03. name".
                         // printstate is indexed by the state byte.
-                        string[] numstrs = {(i+1).ToString().PadLeft(2,'0') + ". " + p.name,printstate[(byte)p.st]};
+                        string[] columns = {(i+1).ToString().PadLeft(2,'0') + ". " + p.name,printstate[(byte)p.st]};
                         
                         System.Windows.Forms.ListViewItem lvi;
-                        lvi = new System.Windows.Forms.ListViewItem(numstrs);
+                        lvi = new System.Windows.Forms.ListViewItem(columns);
                         // imageList1 entry 1 is the master marker; entry 0 is blank.
                         if(p.name==this.master)
                             lvi.ImageIndex = 1;
                         else
                             lvi.ImageIndex = 0;
 
-                        switch((byte)p.st)
+                        switch(p.st)
                         {
-                        case 1: // prepare
+                        case GenesisCore.state.Prepared:
                             lvi.ForeColor = Color.Green;
                             break;
-                        case 2: // playing
+                        case GenesisCore.state.Playing:
                             lvi.ForeColor = Color.Blue;
                             break;
-                        case 3: // death
+                        case GenesisCore.state.Death:
                             lvi.ForeColor = Color.Red;
                             break;
                         }
@@ -1452,9 +1451,9 @@ namespace GenesisChatClient
                     this.rolemsg = "";
                     for(int i=0;i<this.clientdata.getsize();i++)
                     {
-                        GenesisCore.playerdata tmp = this.clientdata.getdata(i);
-                        if(tmp.r!=GenesisCore.role.None && tmp.st==GenesisCore.state.Playing)
-                            this.rolemsg = this.rolemsg + "       " + tmp.name + " - " + printname[Convert.ToByte(tmp.r)] + "\r\n";
+                        GenesisCore.playerdata player = this.clientdata.getdata(i);
+                        if(player.r!=GenesisCore.role.None && player.st==GenesisCore.state.Playing)
+                            this.rolemsg = this.rolemsg + "       " + player.name + " - " + printname[Convert.ToByte(player.r)] + "\r\n";
                     }
 
                     RtfAppender.AddRTF(this.txtReceived, "   *** 게임이 시작되었습니다.",0,128,255,11,System.Drawing.FontStyle.Bold);
@@ -1596,14 +1595,14 @@ namespace GenesisChatClient
                     RtfAppender.AddRTF(this.txtReceived, "\r\n");
                     autoclearstack++;
                     // Winner code: 0 villagers, 1 werewolves, anything else the rat.
-                    int flag = Convert.ToInt32(e.SentCommand.Fields[0]);
+                    int winner = Convert.ToInt32(e.SentCommand.Fields[0]);
 
-                    if(flag==0)
+                    if(winner==0)
                     {
                         RtfAppender.AddRTF(this.txtReceived, "   *** 마을사람팀이 승리하였습니다.",0,128,255,11,System.Drawing.FontStyle.Bold);
                         RtfAppender.AddRTF(this.txtReceived, "\r\n");
                     }
-                    else if(flag == 1)
+                    else if(winner == 1)
                     {
                         RtfAppender.AddRTF(this.txtReceived, "   *** 늑대인간팀이 승리하였습니다.",0,128,255,11,System.Drawing.FontStyle.Bold);
                         RtfAppender.AddRTF(this.txtReceived, "\r\n");
@@ -1951,14 +1950,14 @@ namespace GenesisChatClient
 
                     for(i=0;i<e.SentCommand.Fields.Length;i++)
                     {
-                        // Each field is read as "<name> <count>", e.g. "alice 3" gives tmp[0]
-                        // "alice" and tmp[1] "3".
-                        string[] tmp = e.SentCommand.Fields[i].Split(' ');
-                        GenesisCore.localdata ld = clientdata.getlocaldata(tmp[0]);
+                        // Each field is read as "<name> <count>", e.g. "alice 3" gives tally[0]
+                        // "alice" and tally[1] "3".
+                        string[] tally = e.SentCommand.Fields[i].Split(' ');
+                        GenesisCore.localdata ld = clientdata.getlocaldata(tally[0]);
 
                         txtReceived.AppendText("       ");
-                        RtfAppender.AddRTF(this.txtReceived, tmp[0],ld.R,ld.G,ld.B);
-                        RtfAppender.AddRTF(this.txtReceived, " 님의 득표수 " + tmp[1] + " 개.\r\n");
+                        RtfAppender.AddRTF(this.txtReceived, tally[0],ld.R,ld.G,ld.B);
+                        RtfAppender.AddRTF(this.txtReceived, " 님의 득표수 " + tally[1] + " 개.\r\n");
                         
                         autoclearstack++;
                     }
@@ -2233,9 +2232,9 @@ namespace GenesisChatClient
                         
                         autoclearstack++;
 
-                        // Next(0,6) returns 0..5, one of the six soundpath2 files.
+                        // Next(0,6) returns 0..5, one of the six soundpathdeath files.
                         if(this.usesoundeffect)
-                            PlaySound(frmClient.soundpath2[rd.Next(0,6)],IntPtr.Zero,frmClient.SoundFlags.SND_ASYNC | frmClient.SoundFlags.SND_FILENAME);
+                            PlaySound(frmClient.soundpathdeath[rd.Next(0,6)],IntPtr.Zero,frmClient.SoundFlags.SND_ASYNC | frmClient.SoundFlags.SND_FILENAME);
 
                         if(pd.r==GenesisCore.role.Possessed && pd.st==GenesisCore.state.Playing && possesed_A)
                         {

@@ -54,7 +54,7 @@ namespace GenesisCore
         /// <summary>
         /// As getdata, but only a Playing player is found.
         /// </summary>
-        public playerdata getdata2(string name)
+        public playerdata getalivedata(string name)
         {
             playerdata p = players.Find(x => x.name == name && x.st == state.Playing);
             return p ?? new playerdata(null, state.Observing, role.None);

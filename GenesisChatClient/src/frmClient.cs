@@ -1763,7 +1763,7 @@ namespace GenesisChatClient
                     // placeholder with a null name means this role has nothing to report.
                     GenesisCore.playerdata target;
                     if(this.pd.r==GenesisCore.role.Prophet)
-                        target = this.clientdata.getdata2(this.predicting);
+                        target = this.clientdata.getalivedata(this.predicting);
                     else
                         target = new GenesisCore.playerdata(null,GenesisCore.state.Observing,GenesisCore.role.None);
                     if(target.name!=null)
@@ -1830,7 +1830,7 @@ namespace GenesisChatClient
                         autoclearstack++;
                     }
                     if(this.pd.r==GenesisCore.role.Watcher)
-                        target = this.clientdata.getdata2(this.watching);
+                        target = this.clientdata.getalivedata(this.watching);
                     else
                         target = new GenesisCore.playerdata(null,GenesisCore.state.Observing,GenesisCore.role.None);
                     if(target.name!=null)
@@ -1849,7 +1849,7 @@ namespace GenesisChatClient
                         autoclearstack++;
                     }
                     if(this.pd.r==GenesisCore.role.Possessed && this.checkwolf!=null)
-                        target = this.clientdata.getdata2(this.checkwolf);
+                        target = this.clientdata.getalivedata(this.checkwolf);
                     else
                         target = new GenesisCore.playerdata(null,GenesisCore.state.Observing,GenesisCore.role.None);
                     if(target.name!=null)
@@ -1874,7 +1874,7 @@ namespace GenesisChatClient
                         autoclearstack++;
                     }
                     if(this.pd.r==GenesisCore.role.Shaman)
-                        target = this.clientdata.getdata2(this.shamaning);
+                        target = this.clientdata.getalivedata(this.shamaning);
                     else
                         target = new GenesisCore.playerdata(null,GenesisCore.state.Observing,GenesisCore.role.None);
                     if(target.name!=null)

@@ -31,14 +31,14 @@ namespace GenesisChat.Tests
             Assert.Equal(new[] { "늑대" }, m.getwerewolves());
             Assert.Empty(m.getfreemasons());
 
-            // getdata finds anyone, getdata2 only the living; both give the placeholder otherwise.
-            foreach (playerdata p in new[] { m.getdata("없음"), m.getdata(null), m.getdata2("시체"), m.getdata2(null) })
+            // getdata finds anyone, getalivedata only the living; both give the placeholder otherwise.
+            foreach (playerdata p in new[] { m.getdata("없음"), m.getdata(null), m.getalivedata("시체"), m.getalivedata(null) })
             {
                 Assert.Null(p.name);
                 Assert.Equal(state.Observing, p.st);
                 Assert.Equal(role.None, p.r);
             }
-            Assert.Equal("늑대", m.getdata2("늑대").name);
+            Assert.Equal("늑대", m.getalivedata("늑대").name);
 
             m.clean();
             Assert.Equal(0, m.getsize());
